@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// A single music object that survives scene loads, so the background track keeps playing between
+/// scenes.
+/// </summary>
+[RequireComponent(typeof(AudioSource))]
+public class MusicController : MonoBehaviour
+{
+    public static MusicController Instance;
+	void Awake()
+	{
+		// Camera.main must exist here. An object without a parent is attached to that camera at
+		// its origin.
+		if (transform.parent == null)
+		{
+			transform.parent = Camera.main.transform;
+			transform.localPosition = Vector3.zero;
+		}
+		// DontDestroyOnLoad runs before the duplicate check. A second copy is kept alive briefly
+		// and then destroyed, and the first copy stays as Instance.
+		DontDestroyOnLoad(gameObject);
+		if (Instance == null)
+		{
+			Instance = this;
+		}
+		else if (Instance != this)
+		{
+			Destroy(gameObject);
+		}
+	}
+
+	
+	void Update()
+	{
+	}
+	
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+[RequireComponent(typeof(AudioSource))]
+public class SoundController : MonoBehaviour
+{
+    public static SoundController Instance;
+
+    public AudioClip Button_click;
+    public AudioClip MergeCard;
+    public AudioClip click_Card;
+    public AudioClip LevelComplete;
+    public AudioClip goUpside_Card;
+
+
+    void Awake()
+    {
+        // Parents itself to the main camera only when it has no parent, so the source sits at the
+        // camera.
+        if (transform.parent == null)
+        {
+            transform.parent = Camera.main.transform;
+            transform.localPosition = Vector3.zero;
+        }
+        DontDestroyOnLoad(gameObject);
+
+        // The first copy keeps Instance. A copy in a reloaded scene destroys itself.
+        if (Instance == null)
+        {
+            Instance = this;
+        }
+        else if (Instance != this)
+        {
+            Destroy(gameObject);
+        }
+    }
+}

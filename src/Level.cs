@@ -258,30 +258,37 @@ public class Level : MonoBehaviour {
 		if(LvL_no > 67)
 		{
 			DDOL.instance.CurrentLevel_World = (LvL_no-67);
+			DDOL.instance.CurrentWorld = 7;
 		}
 		else if(LvL_no > 56)
 		{
 			DDOL.instance.CurrentLevel_World = (LvL_no-56);
+			DDOL.instance.CurrentWorld = 6;
 		}
 		else if(LvL_no > 44)
 		{
 			DDOL.instance.CurrentLevel_World = (LvL_no-44);
+			DDOL.instance.CurrentWorld = 5;
 		}
 		else if(LvL_no > 32)
 		{
 			DDOL.instance.CurrentLevel_World = (LvL_no-32);
+			DDOL.instance.CurrentWorld = 4;
 		}
 		else if(LvL_no > 22)
 		{
 			DDOL.instance.CurrentLevel_World = (LvL_no-22);
+			DDOL.instance.CurrentWorld = 3;
 		}
 		else if(LvL_no > 12)
 		{
 			DDOL.instance.CurrentLevel_World = (LvL_no-12);
+			DDOL.instance.CurrentWorld = 2;
 		}
 		else
 		{
 			DDOL.instance.CurrentLevel_World = LvL_no;
+			DDOL.instance.CurrentWorld = 1;
 		}
 		DDOL.instance.CurrentLevel = LvL_no;
 		SceneManager.LoadScene ("Main");

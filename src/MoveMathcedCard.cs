@@ -317,7 +317,7 @@ public class MoveMathcedCard : MonoBehaviour
         Check_GameComplete.instance.Check_Available_cards();
 
         // This clears MergeTemp so that the next pick starts from an empty pair. The COPY variant
-        // below skips this step.
+        // below does the same.
         DeckObject.instance.MergeTemp.Clear();
     }
    public IEnumerator StartMove______________________COPY(GameObject g1, GameObject g2)
@@ -388,6 +388,8 @@ public class MoveMathcedCard : MonoBehaviour
         Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION.Clear();
 
         Check_GameComplete.instance.Check_Available_cards();
+
+        DeckObject.instance.MergeTemp.Clear();
     }
 
 
@@ -552,12 +554,12 @@ public class MoveMathcedCard : MonoBehaviour
     }
 
     /// <summary>
-    /// The outer foreach repeats a full random-swap pass once per element. It never changes the
-    /// list's length, so the enumerator stays valid.
+    /// The outer loop repeats a full random-swap pass once per element. It counts by index, as the
+    /// swaps would invalidate a foreach enumerator over the list.
     /// </summary>
     public void Shuffle_Parent_1_Pos()
     {
-        foreach (var v in Check_GameComplete.instance.All_Available_Cards_on_layer_1_POSITION)
+        for (int v = 0; v < Check_GameComplete.instance.All_Available_Cards_on_layer_1_POSITION.Count; v++)
         {
 
             for (int i = 0; i < Check_GameComplete.instance.All_Available_Cards_on_layer_1_POSITION.Count; ++i)
@@ -574,7 +576,7 @@ public class MoveMathcedCard : MonoBehaviour
 
     public void Shuffle_Parent_2_Pos()
     {
-        foreach (var v in Check_GameComplete.instance.All_Available_Cards_on_layer_2_POSITION)
+        for (int v = 0; v < Check_GameComplete.instance.All_Available_Cards_on_layer_2_POSITION.Count; v++)
         {
 
             for (int i = 0; i < Check_GameComplete.instance.All_Available_Cards_on_layer_2_POSITION.Count; ++i)
@@ -589,7 +591,7 @@ public class MoveMathcedCard : MonoBehaviour
 
     public void Shuffle_Parent_3_Pos()
     {
-        foreach (var v in Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION)
+        for (int v = 0; v < Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION.Count; v++)
         {
 
             for (int i = 0; i < Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION.Count; ++i)

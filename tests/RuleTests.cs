@@ -1,0 +1,76 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RuleTests : Play
+{
+    static void PlayLastPairAt(string time)
+    {
+        PlayLevel(2);
+        WaitForClock(time);
+        PlayLevel();
+        Host.Wait(2);
+    }
+
+    [Fact]
+    public void StarsGoByTimeWithAMinuteMoreAboveLevel20()
+    {
+        OpenLevel(1, 1);
+        PlayLastPairAt("02:05");
+        Assert.True(Shown("Canvas/CompletePopup/Star2"));
+        Assert.False(Shown("Canvas/CompletePopup/Star3"));
+        Assert.Equal(2, PlayerPrefs.GetInt("2starIS"));
+
+        Reached((3, 1));
+        OpenLevel(3, 1);
+        Assert.Equal(23, DDOL.instance.CurrentLevel);
+        PlayLastPairAt("02:05");
+        Assert.StartsWith("02:", Text("Canvas/CompletePopup/FinishTime"));
+        Assert.True(Shown("Canvas/CompletePopup/Star3"));
+        Assert.Equal(3, PlayerPrefs.GetInt("4starIS"));
+    }
+
+    [Fact]
+    public void ABestTimeIsKeptOnlyWhenFaster()
+    {
+        PlayerPrefs.SetInt("BestTime", 1);
+        PlayerPrefs.SetInt("BesttimeSec", 30);
+        OpenLevel(1, 1);
+        PlayLevel();
+        var best = Text("Canvas/CompletePopup/FinishTime");
+        Assert.Equal(best, Text("Canvas/CompletePopup/BestTime"));
+
+        Host.Wait(0.3f);
+        Host.Tap("Canvas/CompletePopup/Restart");
+        Host.Frame();
+        PlayLastPairAt("00:40");
+        Assert.StartsWith("00:4", Text("Canvas/CompletePopup/FinishTime"));
+        Assert.Equal(best, Text("Canvas/CompletePopup/BestTime"));
+    }
+
+    [Fact]
+    public void ProgressIsSavedOnlyForTheFurthestLevel()
+    {
+        Reached((1, 3));
+        OpenLevel(1, 1);
+        PlayLevel();
+        Assert.Equal(3, PlayerPrefs.GetInt("CurrentLevel1"));
+        Assert.False(PlayerPrefs.HasKey("CurrentLevel"));
+        Launch();
+        Assert.Equal("Level4 (-450, 440) [disabled] sprite Locked", Line("Canvas/Levels1/Level4"));
+    }
+
+    [Fact]
+    public void ACardOfAnotherEmojiOrACoveredCardIsNotPicked()
+    {
+        Reached((1, 12));
+        OpenLevel(1, 12);
+        var first = Cards(2)[0];
+        var other = Cards(2).First(c => c.tag != first.tag);
+        var covered = Cards(1).First(c => c.transform.position.x == other.transform.position.x && c.transform.position.y == other.transform.position.y);
+        Host.Tap("Canvas/Layer2/" + first.name);
+        Assert.Same(other, Host.Tap("Canvas/Layer2/" + other.name));
+        Assert.Same(other, Host.Tap("Canvas/Layer1/" + covered.name));
+        Assert.Equal(new[] { first }, DeckObject.instance.MergeTemp);
+    }
+}

@@ -122,7 +122,7 @@ public class Check_GameComplete : MonoBehaviour
             // Replays leave it unchanged.
             if (DDOL.instance.CurrentLevel_World >= PlayerPrefs.GetInt("CurrentLevel" + DDOL.instance.CurrentWorld))
             {
-                PlayerPrefs.SetInt("currentLevel", DDOL.instance.CurrentLevel + 1);
+                PlayerPrefs.SetInt("CurrentLevel", DDOL.instance.CurrentLevel + 1);
                 PlayerPrefs.SetInt("CurrentLevel" + DDOL.instance.CurrentWorld, DDOL.instance.CurrentLevel_World + 1);
 
                 // Clearing one of these global level numbers unlocks the next world and its first
@@ -136,7 +136,7 @@ public class Check_GameComplete : MonoBehaviour
                     PlayerPrefs.SetInt("World" + (DDOL.instance.CurrentWorld + 1), 1);
                     PlayerPrefs.SetInt("CurrentLevel" + (DDOL.instance.CurrentWorld + 1), 1);
                     // LoadScene takes effect after this frame, so the star code below still
-                    // starts.
+                    // starts, and it saves the stars before its first wait.
                     SceneManager.LoadScene(0);
                 }
             }
@@ -235,21 +235,21 @@ public class Check_GameComplete : MonoBehaviour
     }
 
     /// <summary>
-    /// Reveals stars 0.5 s apart, so stars needs at least three entries. Afterwards it stores the
-    /// count only if it beats the saved one.
+    /// First stores the count, only if it beats the saved one, so a scene load during the reveal
+    /// cannot lose it. Then reveals stars 0.5 s apart, so stars needs at least three entries.
     /// </summary>
     IEnumerator Enable_Star_in_CompletePopUp()
     {
-        for (int i = 0; i < starValue; i++)
-        {
-            stars[i].SetActive(true);
-            yield return new WaitForSeconds(0.5f);
-        }
-
         int get_star = PlayerPrefs.GetInt(DDOL.instance.CurrentWorld + DDOL.instance.CurrentLevel_World + "starIS");
         if (get_star < starValue)
         {
             Save_StarData(DDOL.instance.CurrentWorld, DDOL.instance.CurrentLevel_World, starValue);
+        }
+
+        for (int i = 0; i < starValue; i++)
+        {
+            stars[i].SetActive(true);
+            yield return new WaitForSeconds(0.5f);
         }
 
     }

@@ -439,14 +439,15 @@ public class MoveMathcedCard : MonoBehaviour
 
         g1.transform.SetAsLastSibling();
         g2.transform.SetAsLastSibling();
-        // The parent depends on the level. Levels below 5 use levelsParent, levels 5 to 12 use the
-        // 2-layer parent, and level 13 and above use the 3-layer parent.
-        if (DDOL.instance.CurrentLevel < 5)
+        // The parent depends on the level, as DeckObject deals the layers. Levels below 4 use
+        // levelsParent, levels 4 to 13 use the 2-layer parent, and level 14 and above use the
+        // 3-layer parent.
+        if (DDOL.instance.CurrentLevel < 4)
         {
             g1.transform.SetParent(DeckObject.instance.levelsParent.transform);
             g2.transform.SetParent(DeckObject.instance.levelsParent.transform);
         }
-        else if(DDOL.instance.CurrentLevel < 13)
+        else if(DDOL.instance.CurrentLevel < 14)
         {
             g1.transform.SetParent(DeckObject.instance.levelsParent_2_Layer.transform);
             g2.transform.SetParent(DeckObject.instance.levelsParent_2_Layer.transform);

@@ -181,6 +181,7 @@ public class LevelTests : Play
         Host.Tap("Canvas/PausePopup/Home");
         Host.Frame();
         Assert.Equal("Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal(3, DDOL.instance.CurrentLevel);
         NoErrors();
     }
 

@@ -73,4 +73,33 @@ public class RuleTests : Play
         Assert.Same(other, Host.Tap("Canvas/Layer1/" + covered.name));
         Assert.Equal(new[] { first }, DeckObject.instance.MergeTemp);
     }
+
+    [Fact]
+    public void ClearingAWorldsLastLevelOpensTheNextWorldAndKeepsItsStars()
+    {
+        Reached((1, 12));
+        OpenLevel(1, 12);
+        PlayLevel();
+        Host.Frame();
+        Assert.Equal("Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("World2 (-300, 800) sprite World", Line("Canvas/World2"));
+        Assert.True(Shown("Canvas/Levels1/Level12/done/star3"));
+        Assert.Equal("03", Text("Canvas/World1/Stars"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void UndoAtLevel13ReturnsThePairToItsLayerAndTheLevelCanBeFinished()
+    {
+        Reached((2, 1));
+        OpenLevel(2, 1);
+        PlayPair();
+        Host.Tap("Canvas/Undo");
+        Host.Wait(1.5f);
+        Assert.Equal(4, Cards(2).Count);
+        PlayLevel();
+        Host.Wait(0.3f);
+        Assert.True(Shown("Canvas/CompletePopup"));
+        NoErrors();
+    }
 }

@@ -9,7 +9,7 @@ public class Extra : MonoBehaviour, IPointerClickHandler
 {
     public void OnPointerClick(PointerEventData eventData)
     {
-        MoveMathcedCard move = MoveMathcedCard.instance;
+        var move = MoveMathcedCard.instance;
         var merge = DeckObject.instance.MergeTemp;
         if (move.All_Matched_Card_History.Contains(gameObject) || merge.Contains(gameObject) || merge.Count >= 2
             || (merge.Count == 1 && merge[0].tag != gameObject.tag))

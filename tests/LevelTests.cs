@@ -150,9 +150,7 @@ public class LevelTests : Play
         Assert.Equal(3, PlayerPrefs.GetInt("2starIS"));
 
         Host.Tap("Canvas/Pause");
-        Host.Wait(0.3f);
-        Host.Tap("Canvas/PausePopup/Home");
-        Host.Frame();
+        TapOnPopup("Canvas/PausePopup/Home");
         Assert.Equal("Level2 (-450, 520) sprite Level", Line("Canvas/Levels1/Level2"));
         Assert.True(Shown("Canvas/Levels1/Level1/done/star3"));
         Assert.Equal(finish, Text("Canvas/Levels1/Level1/done/bestTime"));
@@ -164,22 +162,16 @@ public class LevelTests : Play
     {
         OpenLevel(1, 1);
         PlayLevel();
-        Host.Wait(0.3f);
-        Host.Tap("Canvas/CompletePopup/Next");
-        Host.Frame();
+        TapOnPopup("Canvas/CompletePopup/Next");
         Assert.Equal("Level : 2", Text("Canvas/LevelLabel"));
         Assert.Equal(6, Cards(1).Count);
         Assert.False(Check_GameComplete.isCompletePopUpShow);
         PlayLevel();
-        Host.Wait(0.3f);
-        Host.Tap("Canvas/CompletePopup/Restart");
-        Host.Frame();
+        TapOnPopup("Canvas/CompletePopup/Restart");
         Assert.Equal("Level : 2", Text("Canvas/LevelLabel"));
         Assert.Equal(6, Cards(1).Count);
         Host.Tap("Canvas/Pause");
-        Host.Wait(0.3f);
-        Host.Tap("Canvas/PausePopup/Home");
-        Host.Frame();
+        TapOnPopup("Canvas/PausePopup/Home");
         Assert.Equal("Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Equal(3, DDOL.instance.CurrentLevel);
         NoErrors();
@@ -216,9 +208,7 @@ public class LevelTests : Play
         Assert.False(Shown("Canvas/ExitPopup"));
         Assert.True(TimeController.isClockEnable);
         Host.Press(KeyCode.Escape);
-        Host.Wait(0.3f);
-        Host.Tap("Canvas/ExitPopup/Yes");
-        Host.Frame();
+        TapOnPopup("Canvas/ExitPopup/Yes");
         Assert.Equal("Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 

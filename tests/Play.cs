@@ -48,6 +48,14 @@ public abstract class Play
         Host.Frame();
     }
 
+    /// <summary>Waits out a popup's opening, taps one of its buttons and runs the frame a load needs.</summary>
+    protected static void TapOnPopup(string path)
+    {
+        Host.Wait(0.3f);
+        Host.Tap(path);
+        Host.Frame();
+    }
+
     protected static string Line(string path) => Host.Screen(path).Split('\n')[0].TrimEnd();
 
     protected static string Text(string path) => Host.At(path).GetComponent<Text>()?.text ?? Host.At(path).GetComponent<TMP_Text>().text;

@@ -40,9 +40,7 @@ public class RuleTests : Play
         var best = Text("Canvas/CompletePopup/FinishTime");
         Assert.Equal(best, Text("Canvas/CompletePopup/BestTime"));
 
-        Host.Wait(0.3f);
-        Host.Tap("Canvas/CompletePopup/Restart");
-        Host.Frame();
+        TapOnPopup("Canvas/CompletePopup/Restart");
         PlayLastPairAt("00:40");
         Assert.StartsWith("00:4", Text("Canvas/CompletePopup/FinishTime"));
         Assert.Equal(best, Text("Canvas/CompletePopup/BestTime"));

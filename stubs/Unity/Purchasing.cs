@@ -7,11 +7,11 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
     public enum PurchaseFailureReason { PaymentDeclined }
 
-    public enum InitializationFailureReason { PurchasingUnavailable }
+    public enum InitializationFailureReason { }
 
     public interface IExtensionProvider { }
 

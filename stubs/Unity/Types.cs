@@ -25,10 +25,7 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     }
 
-    public struct Quaternion
-    {
-        public static Quaternion identity => new Quaternion();
-    }
+    public struct Quaternion { }
 
     public struct Color
     {

@@ -51,7 +51,7 @@ public static class Scenes
             }
         }
 
-        int[] levelsInWorld = { 12, 10, 10, 12, 12, 11, 11 };
+        int[] levelsInWorld = { 12, 10, 10, 12, 12, 11, 12 };
         List<Button>[] buttons = { level.World_levels1, level.World_levels2, level.World_levels3, level.World_levels4, level.World_levels5, level.World_levels6, level.World_levels7 };
         List<Sprite>[] locked = { level.World_levels_Locked_Sprite1, level.World_levels_Locked_Sprite2, level.World_levels_Locked_Sprite3, level.World_levels_Locked_Sprite4, level.World_levels_Locked_Sprite5, level.World_levels_Locked_Sprite6, level.World_levels_Locked_Sprite7 };
         List<GameObject>[] done = { level.doneLevels1, level.doneLevels2, level.doneLevels3, level.doneLevels4, level.doneLevels5, level.doneLevels6, level.doneLevels7 };
@@ -102,6 +102,7 @@ public static class Scenes
         var popups = game.AddComponent<PopUp_Handler>();
         var clock = game.AddComponent<TimeController>();
         var stars = game.AddComponent<Level_Star_Controller>();
+        var sound = game.AddComponent<CheckMUSIC_SOund>();
 
         var canvas = Make("Canvas").transform;
         deck.levelsParent = complete.layer1Cards = Make("Layer1", canvas).transform;
@@ -142,6 +143,8 @@ public static class Scenes
         popups.Pause_Continue_button = MakeButton("Continue", popups.Pause.transform, -150, -400, popups.Pause_Button_Continue).gameObject;
         MakeButton("Home", popups.Pause.transform, 0, -400, popups.Home);
         MakeButton("Rate", popups.Pause.transform, 150, -400, popups.Rate_Us);
+        sound.sound_off = Toggle("Sound", popups.Pause.transform, -100, off => sound.SoundOff(off));
+        sound.music_off = Toggle("Music", popups.Pause.transform, 100, off => sound.MusicOff(off));
 
         popups.GameExit = Popup("ExitPopup", canvas);
         MakeButton("Yes", popups.GameExit.transform, -75, -450, popups.GameExit_Yes_Button);

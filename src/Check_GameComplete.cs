@@ -191,8 +191,8 @@ public class Check_GameComplete : MonoBehaviour
     }
 
     /// <summary>
-    /// World and level are added as ints before the string join. World 2, level 3 gives key
-    /// "5timeIS".
+    /// World and level are joined as text. World 2, level 3 gives key
+    /// "23timeIS".
     /// </summary>
     void Save_TimeData(int world, int level , int min, int sec)
     {
@@ -200,16 +200,16 @@ public class Check_GameComplete : MonoBehaviour
         {
             if (sec < 10)
             {
-                PlayerPrefs.SetString(world + level + "timeIS", "0" + min + ":" + "0" + sec);
+                PlayerPrefs.SetString("" + world + level + "timeIS", "0" + min + ":" + "0" + sec);
             }
             else
             {
-                PlayerPrefs.SetString(world + level + "timeIS", "0" + min + ":" + sec);
+                PlayerPrefs.SetString("" + world + level + "timeIS", "0" + min + ":" + sec);
             }
         }
         else
         {
-            PlayerPrefs.SetString(world + level + "timeIS",min + ":" + sec);
+            PlayerPrefs.SetString("" + world + level + "timeIS",min + ":" + sec);
         }
         Debug.Log("Time Saved Successfully for level " + level);
 
@@ -229,7 +229,7 @@ public class Check_GameComplete : MonoBehaviour
 
     void Save_StarData(int world, int levelNo, int StarCount)
     {
-        PlayerPrefs.SetInt(world +  levelNo + "starIS", StarCount);
+        PlayerPrefs.SetInt("" + world +  levelNo + "starIS", StarCount);
 
         Debug.Log("Star Saved Successfully for level " + levelNo);
     }
@@ -240,7 +240,7 @@ public class Check_GameComplete : MonoBehaviour
     /// </summary>
     IEnumerator Enable_Star_in_CompletePopUp()
     {
-        int get_star = PlayerPrefs.GetInt(DDOL.instance.CurrentWorld + DDOL.instance.CurrentLevel_World + "starIS");
+        int get_star = PlayerPrefs.GetInt("" + DDOL.instance.CurrentWorld + DDOL.instance.CurrentLevel_World + "starIS");
         if (get_star < starValue)
         {
             Save_StarData(DDOL.instance.CurrentWorld, DDOL.instance.CurrentLevel_World, starValue);

@@ -131,7 +131,7 @@ public class Level : MonoBehaviour {
 //		* Level 33 .. 44 (WORLD 4)
 //		* Level 45 .. 56 (WORLD 5)
 //		* Level 57 .. 67 (WORLD 6)
-//		* Level 68 .. 78 (WORLD 7)
+//		* Level 68 .. 79 (WORLD 7)
 		// STOP
 
 		for (int a = 0; a < World_levels.Count; a++) {
@@ -231,7 +231,7 @@ public class Level : MonoBehaviour {
 			} else {
 				for (int i = 0; i < current_level - 1; i++) {
 				Debug.Log ("IJ--->" + Counter + (i + 1));
-					temp_Sum = temp_Sum + PlayerPrefs.GetInt (Counter + (i + 1) + "starIS");
+					temp_Sum = temp_Sum + PlayerPrefs.GetInt ("" + Counter + (i + 1) + "starIS");
 				}
 				Star_Counter.Add (temp_Sum);
 			}
@@ -298,7 +298,7 @@ public class Level : MonoBehaviour {
 	internal void SetStar (int world, int level) {
 		Done_Level_Master[world-1][level].SetActive (true);
 		int ShowThisLevel = (level + 1);
-		int lastStar = PlayerPrefs.GetInt (world + (ShowThisLevel) + "starIS");
+		int lastStar = PlayerPrefs.GetInt ("" + world + (ShowThisLevel) + "starIS");
 		Debug.Log ("******---->" + lastStar);
 		if (lastStar == 1) {
 			Done_Level_Master[world-1][level].transform.Find ("star1").gameObject.SetActive (true);
@@ -314,6 +314,6 @@ public class Level : MonoBehaviour {
 			Done_Level_Master[world-1][level].transform.Find ("star3").gameObject.SetActive (true);
 		}
 
-		Done_Level_Master[world-1][level].transform.Find ("bestTime").GetComponent<Text>().text=""+PlayerPrefs.GetString (world + (ShowThisLevel)+ "timeIS");
+		Done_Level_Master[world-1][level].transform.Find ("bestTime").GetComponent<Text>().text=""+PlayerPrefs.GetString ("" + world + (ShowThisLevel)+ "timeIS");
 	}
 }

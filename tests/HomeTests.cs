@@ -7,9 +7,9 @@ public class HomeTests : Play
     [Fact]
     public void HomeShowsLocksBuyIconsProgressStarsAndTimes()
     {
-        PlayerPrefs.SetInt("2starIS", 3);
-        PlayerPrefs.SetString("2timeIS", "00:40");
-        PlayerPrefs.SetInt("3starIS", 2);
+        PlayerPrefs.SetInt("11starIS", 3);
+        PlayerPrefs.SetString("11timeIS", "00:40");
+        PlayerPrefs.SetInt("12starIS", 2);
         Reached((1, 3));
 
         Assert.Equal("Level1 (-450, 560) sprite Level", Line("Canvas/Levels1/Level1"));
@@ -49,7 +49,7 @@ public class HomeTests : Play
     }
 
     [Fact]
-    public void SoundAndMusicTogglesAreSavedAndAppliedAtTheNextStart()
+    public void SoundAndMusicTogglesAreSavedAndAppliedAtTheNextStartAndInALevel()
     {
         Assert.True(Shown("Canvas/Sound/Off"));
         Assert.True(Shown("Canvas/Music/Off"));
@@ -67,6 +67,18 @@ public class HomeTests : Play
         Assert.True(Shown("Canvas/Sound/Off"));
         Assert.Equal(0, SoundController.Instance.GetComponent<AudioSource>().volume);
         Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
+
+        Host.Log.Clear();
+        OpenLevel(1, 1);
+        Host.Tap("Canvas/Layer1/0");
+        Assert.DoesNotContain(Host.Log, l => l.StartsWith("Sound"));
+        Host.Tap("Canvas/Pause");
+        Host.Wait(0.3f);
+        Host.Tap("Canvas/PausePopup/Sound");
+        Assert.False(Shown("Canvas/PausePopup/Sound/Off"));
+        TapOnPopup("Canvas/PausePopup/Continue");
+        Host.Tap("Canvas/Layer1/1");
+        Assert.Contains("Sound: click_Card", Host.Log);
     }
 
     [Fact]

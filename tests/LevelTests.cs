@@ -34,6 +34,7 @@ public class LevelTests : Play
     [Fact]
     public void APickedPairGoesToTheMiddleMergesAndFliesOff()
     {
+        PlayerPrefs.SetInt("Sound", 1);
         OpenLevel(1, 1);
         var (first, second) = FreePair();
         var card = Host.At(second);
@@ -136,6 +137,7 @@ public class LevelTests : Play
     [Fact]
     public void ClearingALevelShowsTheCompletePopupAndSavesItsProgress()
     {
+        PlayerPrefs.SetInt("Sound", 1);
         OpenLevel(1, 1);
         PlayLevel();
         Host.Wait(2);
@@ -147,7 +149,7 @@ public class LevelTests : Play
         Assert.EndsWith("playing", Line("Canvas/CompletePopup/Particle1"));
         Assert.Contains("Sound: LevelComplete", Host.Log);
         Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel1"));
-        Assert.Equal(3, PlayerPrefs.GetInt("2starIS"));
+        Assert.Equal(3, PlayerPrefs.GetInt("11starIS"));
 
         Host.Tap("Canvas/Pause");
         TapOnPopup("Canvas/PausePopup/Home");

@@ -19,7 +19,7 @@ public class RuleTests : Play
         PlayLastPairAt("02:05");
         Assert.True(Shown("Canvas/CompletePopup/Star2"));
         Assert.False(Shown("Canvas/CompletePopup/Star3"));
-        Assert.Equal(2, PlayerPrefs.GetInt("2starIS"));
+        Assert.Equal(2, PlayerPrefs.GetInt("11starIS"));
 
         Reached((3, 1));
         OpenLevel(3, 1);
@@ -27,7 +27,7 @@ public class RuleTests : Play
         PlayLastPairAt("02:05");
         Assert.StartsWith("02:", Text("Canvas/CompletePopup/FinishTime"));
         Assert.True(Shown("Canvas/CompletePopup/Star3"));
-        Assert.Equal(3, PlayerPrefs.GetInt("4starIS"));
+        Assert.Equal(3, PlayerPrefs.GetInt("31starIS"));
     }
 
     [Fact]
@@ -83,13 +83,20 @@ public class RuleTests : Play
         Assert.Equal("World2 (-300, 800) sprite World", Line("Canvas/World2"));
         Assert.True(Shown("Canvas/Levels1/Level12/done/star3"));
         Assert.Equal("03", Text("Canvas/World1/Stars"));
+
+        Reached((7, 12));
+        OpenLevel(7, 12);
+        PlayLevel();
+        Host.Frame();
+        Assert.Equal("Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("100 /100 Completed", Text("Canvas/World7/Progress"));
         NoErrors();
     }
 
     [Fact]
-    public void UndoAtLevel13ReturnsThePairToItsLayerAndTheLevelCanBeFinished()
+    public void UndoAtLevel13ReturnsThePairToItsLayerAndTheLevelCanBeFinishedUnderItsOwnKeys()
     {
-        Reached((2, 1));
+        Reached((1, 3), (2, 1));
         OpenLevel(2, 1);
         PlayPair();
         Host.Tap("Canvas/Undo");
@@ -98,6 +105,11 @@ public class RuleTests : Play
         PlayLevel();
         Host.Wait(0.3f);
         Assert.True(Shown("Canvas/CompletePopup"));
+        Host.Tap("Canvas/Pause");
+        TapOnPopup("Canvas/PausePopup/Home");
+        Assert.False(Shown("Canvas/Levels1/Level2/done/star1"));
+        Assert.Equal("", Text("Canvas/Levels1/Level2/done/bestTime"));
+        Assert.Equal("00", Text("Canvas/World1/Stars"));
         NoErrors();
     }
 }

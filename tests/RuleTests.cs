@@ -75,21 +75,18 @@ public class RuleTests : Play
     [Fact]
     public void ClearingAWorldsLastLevelOpensTheNextWorldAndKeepsItsStars()
     {
-        Reached((1, 12));
-        OpenLevel(1, 12);
-        PlayLevel();
-        Host.Frame();
-        Assert.Equal("Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        foreach (var world in new[] { 1, 7 })
+        {
+            Reached((world, 12));
+            OpenLevel(world, 12);
+            PlayLevel();
+            Host.Frame();
+            Assert.Equal("Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Assert.Equal("100 /100 Completed", Text("Canvas/World" + world + "/Progress"));
+        }
         Assert.Equal("World2 (-300, 800) sprite World", Line("Canvas/World2"));
         Assert.True(Shown("Canvas/Levels1/Level12/done/star3"));
         Assert.Equal("03", Text("Canvas/World1/Stars"));
-
-        Reached((7, 12));
-        OpenLevel(7, 12);
-        PlayLevel();
-        Host.Frame();
-        Assert.Equal("Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        Assert.Equal("100 /100 Completed", Text("Canvas/World7/Progress"));
         NoErrors();
     }
 

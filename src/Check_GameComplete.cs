@@ -191,8 +191,7 @@ public class Check_GameComplete : MonoBehaviour
     }
 
     /// <summary>
-    /// World and level are joined as text. World 2, level 3 gives key
-    /// "23timeIS".
+    /// World and level are joined as text. World 2, level 3 gives key "23timeIS".
     /// </summary>
     void Save_TimeData(int world, int level , int min, int sec)
     {

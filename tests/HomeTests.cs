@@ -73,8 +73,7 @@ public class HomeTests : Play
         Host.Tap("Canvas/Layer1/0");
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("Sound"));
         Host.Tap("Canvas/Pause");
-        Host.Wait(0.3f);
-        Host.Tap("Canvas/PausePopup/Sound");
+        TapOnPopup("Canvas/PausePopup/Sound");
         Assert.False(Shown("Canvas/PausePopup/Sound/Off"));
         TapOnPopup("Canvas/PausePopup/Continue");
         Host.Tap("Canvas/Layer1/1");

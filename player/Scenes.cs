@@ -182,7 +182,7 @@ public static class Scenes
         legacy.TheFont = new Font { material = new Material() };
     }
 
-    /// <summary>The camera, then the sound and music objects that attach to it.</summary>
+    /// <summary>The camera, then the sound and music objects that sit at it and outlast scene loads.</summary>
     static void Audio()
     {
         MainCamera();

@@ -97,7 +97,7 @@ public class Check_GameComplete : MonoBehaviour
 
             Save_TimeData(DDOL.instance.CurrentWorld, DDOL.instance.CurrentLevel_World, TimeController.instance.mins, TimeController.instance.secs);
 
-            // Text is set only under ten minutes. 1 min 5 s shows "01:05".
+            // Minutes under ten get a leading zero. 1 min 5 s shows "01:05", 10 min 5 s "10:05".
             if (TimeController.instance.mins < 10)
             {
                 if (TimeController.instance.secs < 10)
@@ -105,6 +105,10 @@ public class Check_GameComplete : MonoBehaviour
                 else
                     CompletePOPUP_FinishTime.text = "0" + TimeController.instance.mins + ":" + TimeController.instance.secs;
             }
+            else if (TimeController.instance.secs < 10)
+                CompletePOPUP_FinishTime.text = TimeController.instance.mins + ":" + "0" + TimeController.instance.secs;
+            else
+                CompletePOPUP_FinishTime.text = TimeController.instance.mins + ":" + TimeController.instance.secs;
 
             if(PlayerPrefs.GetInt("BesttimeMin") < 10)
             {
@@ -116,6 +120,10 @@ public class Check_GameComplete : MonoBehaviour
 
 
             }
+            else if (PlayerPrefs.GetInt("BesttimeSec") < 10)
+                BestTime.text = PlayerPrefs.GetInt("BesttimeMin") + ":" + "0" + PlayerPrefs.GetInt("BesttimeSec");
+            else
+                BestTime.text = PlayerPrefs.GetInt("BesttimeMin") + ":" + PlayerPrefs.GetInt("BesttimeSec");
 
 
             // Progress advances only when clearing the furthest unlocked level of this world.
@@ -205,6 +213,10 @@ public class Check_GameComplete : MonoBehaviour
             {
                 PlayerPrefs.SetString("" + world + level + "timeIS", "0" + min + ":" + sec);
             }
+        }
+        else if (sec < 10)
+        {
+            PlayerPrefs.SetString("" + world + level + "timeIS", min + ":" + "0" + sec);
         }
         else
         {

@@ -625,6 +625,7 @@ public class MoveMathcedCard : MonoBehaviour
             // points. Only one random index is drawn, and it is computed from layer 3's count even
             // when layer 2 or layer 1 is searched. With a count of 0 or 1, Range returns 0.
             int randomNumb = UnityEngine.Random.Range(0, Check_GameComplete.instance.All_Available_Cards_on_layer_3.Count - 1);
+            bool blinked = false;
 
 
 
@@ -632,7 +633,7 @@ public class MoveMathcedCard : MonoBehaviour
             if (Check_GameComplete.instance.All_Available_Cards_on_layer_3.Count != 0)
             {
                 // The search only scans forward from the random start. If no adjacent same-tag
-                // pair lies after it, nothing blinks, yet the hint is still spent below.
+                // pair lies after it, nothing blinks, and the hint is kept below.
                 for (int i = randomNumb; i < Check_GameComplete.instance.All_Available_Cards_on_layer_3.Count; i++)
                 {
                     if (i != Check_GameComplete.instance.All_Available_Cards_on_layer_3.Count - 1)
@@ -645,6 +646,7 @@ public class MoveMathcedCard : MonoBehaviour
                             GameObject g1 = Check_GameComplete.instance.All_Available_Cards_on_layer_3[i];
                             GameObject g2 = Check_GameComplete.instance.All_Available_Cards_on_layer_3[i + 1];
                             StartCoroutine(ColorBlinking(g1, g2));
+                            blinked = true;
                             break;
                         }
                     }
@@ -666,6 +668,7 @@ public class MoveMathcedCard : MonoBehaviour
                             GameObject g1 = Check_GameComplete.instance.All_Available_Cards_on_layer_2[i];
                             GameObject g2 = Check_GameComplete.instance.All_Available_Cards_on_layer_2[i + 1];
                             StartCoroutine(ColorBlinking(g1, g2));
+                            blinked = true;
                             break;
                         }
                     }
@@ -685,10 +688,17 @@ public class MoveMathcedCard : MonoBehaviour
                             GameObject g1 = Check_GameComplete.instance.All_Available_Cards_on_layer_1[i];
                             GameObject g2 = Check_GameComplete.instance.All_Available_Cards_on_layer_1[i + 1];
                             StartCoroutine(ColorBlinking(g1, g2));
+                            blinked = true;
                             break;
                         }
                     }
                 }
+            }
+            // With nothing blinking, the hint is not spent and the button comes back at once.
+            if (!blinked)
+            {
+                HintButton.interactable = true;
+                return;
             }
             // The decrement is written to PlayerPrefs before hint itself changes, so the stored
             // and in-memory counts agree.

@@ -10,12 +10,11 @@ public class MusicController : MonoBehaviour
     public static MusicController Instance;
 	void Awake()
 	{
-		// Camera.main must exist here. An object without a parent is attached to that camera at
-		// its origin.
+		// Camera.main must exist here. An object without a parent is placed at that camera and
+		// stays a root, as DontDestroyOnLoad keeps only root objects.
 		if (transform.parent == null)
 		{
-			transform.parent = Camera.main.transform;
-			transform.localPosition = Vector3.zero;
+			transform.position = Camera.main.transform.position;
 		}
 		// DontDestroyOnLoad runs before the duplicate check. A second copy is kept alive briefly
 		// and then destroyed, and the first copy stays as Instance.

@@ -14,12 +14,11 @@ public class SoundController : MonoBehaviour
 
     void Awake()
     {
-        // Parents itself to the main camera only when it has no parent, so the source sits at the
-        // camera.
+        // Places itself at the main camera only when it has no parent, so the source sits at the
+        // camera and stays a root, as DontDestroyOnLoad keeps only root objects.
         if (transform.parent == null)
         {
-            transform.parent = Camera.main.transform;
-            transform.localPosition = Vector3.zero;
+            transform.position = Camera.main.transform.position;
         }
         DontDestroyOnLoad(gameObject);
 

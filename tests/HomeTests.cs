@@ -69,7 +69,10 @@ public class HomeTests : Play
         Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
 
         Host.Log.Clear();
+        var (sound, music) = (SoundController.Instance, MusicController.Instance);
         OpenLevel(1, 1);
+        Assert.Same(sound, SoundController.Instance);
+        Assert.Same(music, MusicController.Instance);
         Host.Tap("Canvas/Layer1/0");
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("Sound"));
         Host.Tap("Canvas/Pause");

@@ -108,6 +108,20 @@ public class LevelTests : Play
     }
 
     [Fact]
+    public void AHintWithNoSideBySidePairToBlinkIsKept()
+    {
+        PlayerPrefs.SetInt("HintCounter", 1);
+        OpenLevel(1, 1);
+        var cards = Cards(1);
+        for (int i = 0; i < cards.Count; i++)
+            cards[i].tag = "Emoji" + (i % 2 + 1);
+        Host.Tap("Canvas/Hint");
+        Assert.Equal("1", Text("Canvas/Hint/HintCount"));
+        Assert.Equal(1, PlayerPrefs.GetInt("HintCounter"));
+        Assert.Equal("Hint (100, -900)", Line("Canvas/Hint"));
+    }
+
+    [Fact]
     public void WithNoHintsHintOpensThePopupAndTheRewardedVideoPaysOne()
     {
         OpenLevel(1, 1);

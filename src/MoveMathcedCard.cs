@@ -19,8 +19,8 @@ public class MoveMathcedCard : MonoBehaviour
     public Vector3 obj1_pos, obj2_pos;
     /// <summary>
     /// Chooses which merge path runs next, and each merge flips it. Pairs therefore alternate
-    /// between the gO___1/gO___2 slots and the gO___3/gO___4 slots, so one pair's animation cannot
-    /// null out the other pair's references.
+    /// between the mergeCard1/mergeCard2 slots and the mergeCard3/mergeCard4 slots, so one pair's
+    /// animation cannot null out the other pair's references.
     /// </summary>
     public bool isProgress = true;
     public Button UndoButton;
@@ -51,7 +51,7 @@ public class MoveMathcedCard : MonoBehaviour
         HintCounter.text = hint.ToString();
     }
 
-    public GameObject gO___1, gO___2,gO___3,gO___4,g1,g2;
+    public GameObject mergeCard1, mergeCard2,mergeCard3,mergeCard4,g1,g2;
 
     /// <summary>
     /// Glides the first picked card to midPoint_1. The action buttons stay disabled until the
@@ -138,7 +138,7 @@ public class MoveMathcedCard : MonoBehaviour
         // the flag. The two paths therefore take turns.
         if (!isProgress)
         {
-            MergeTogether____________COPY();
+            MergeTogether_2();
         }
         else if (isProgress)
         {
@@ -176,8 +176,8 @@ public class MoveMathcedCard : MonoBehaviour
                 obj1 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 2];
                 obj2 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 1];
 
-                gO___1 = obj1;
-                gO___2 = obj2;
+                mergeCard1 = obj1;
+                mergeCard2 = obj2;
 
                 obj1 = null;
                 obj2 = null;
@@ -186,21 +186,21 @@ public class MoveMathcedCard : MonoBehaviour
 
             // Cards must be reparented after this starts so that they ride along with the
             // container's bob.
-            StartCoroutine(JoB_DoNe_Up_DoWn());
-            gO___1.transform.SetParent(JOB_DONE_CARDS.transform);
-            gO___2.transform.SetParent(JOB_DONE_CARDS.transform);
+            StartCoroutine(Job_Done_Up_Down());
+            mergeCard1.transform.SetParent(JOB_DONE_CARDS.transform);
+            mergeCard2.transform.SetParent(JOB_DONE_CARDS.transform);
 
-            StartCoroutine(StartMove(gO___1 , gO___2));
+            StartCoroutine(StartMove(mergeCard1 , mergeCard2));
         }
     }
 
 
 
     /// <summary>
-    /// This is the counterpart of MergeTogether that uses the gO___3/gO___4 slots and resets
-    /// isProgress to true. Unlike MergeTogether, it also plays the merge sound.
+    /// This is the counterpart of MergeTogether that uses the mergeCard3/mergeCard4 slots and
+    /// resets isProgress to true. Unlike MergeTogether, it also plays the merge sound.
     /// </summary>
-    void MergeTogether____________COPY()
+    void MergeTogether_2()
     {
         if (!isProgress)
         {
@@ -220,8 +220,8 @@ public class MoveMathcedCard : MonoBehaviour
                 obj3 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 2];
                 obj4 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 1];
 
-                gO___3 = obj3;
-                gO___4 = obj4;
+                mergeCard3 = obj3;
+                mergeCard4 = obj4;
 
                 obj3 = null;
                 obj4 = null;
@@ -229,10 +229,10 @@ public class MoveMathcedCard : MonoBehaviour
 
 
             SoundController.Instance.GetComponent<AudioSource>().PlayOneShot(SoundController.Instance.MergeCard);
-            StartCoroutine(JoB_DoNe_Up_DoWn());
-            gO___3.transform.SetParent(JOB_DONE_CARDS.transform);
-            gO___4.transform.SetParent(JOB_DONE_CARDS.transform);
-            StartCoroutine(StartMove______________________COPY(gO___3,gO___4));
+            StartCoroutine(Job_Done_Up_Down());
+            mergeCard3.transform.SetParent(JOB_DONE_CARDS.transform);
+            mergeCard4.transform.SetParent(JOB_DONE_CARDS.transform);
+            StartCoroutine(StartMove_2(mergeCard3,mergeCard4));
         }
     }
 
@@ -291,15 +291,15 @@ public class MoveMathcedCard : MonoBehaviour
         // was already flipped by the merge that began this animation.
         if (isProgress)
         {
-            gO___3 = null;
-            gO___4 = null;
+            mergeCard3 = null;
+            mergeCard4 = null;
         
         
         }
         else
         {
-            gO___1 = null;
-            gO___2 = null;
+            mergeCard1 = null;
+            mergeCard2 = null;
         }
         SuffleButton.interactable = true;
         HintButton.interactable = true;
@@ -316,11 +316,11 @@ public class MoveMathcedCard : MonoBehaviour
 
         Check_GameComplete.instance.Check_Available_cards();
 
-        // This clears MergeTemp so that the next pick starts from an empty pair. The COPY variant
+        // This clears MergeTemp so that the next pick starts from an empty pair. StartMove_2
         // below does the same.
         DeckObject.instance.MergeTemp.Clear();
     }
-   public IEnumerator StartMove______________________COPY(GameObject g1, GameObject g2)
+   public IEnumerator StartMove_2(GameObject g1, GameObject g2)
     {
         SoundController.Instance.GetComponent<AudioSource>().PlayOneShot(SoundController.Instance.goUpside_Card);
         g1.transform.SetAsLastSibling();
@@ -366,15 +366,15 @@ public class MoveMathcedCard : MonoBehaviour
 
         if (isProgress)
         {
-            gO___3 = null;
-            gO___4 = null;
+            mergeCard3 = null;
+            mergeCard4 = null;
 
 
         }
         else
         {
-            gO___1 = null;
-            gO___2 = null;
+            mergeCard1 = null;
+            mergeCard2 = null;
         }
         SuffleButton.interactable = true;
         HintButton.interactable = true;
@@ -397,7 +397,7 @@ public class MoveMathcedCard : MonoBehaviour
     /// Lowers JOB_DONE_CARDS to local y 645 over 2 seconds, then raises it to y 825 over 2 more
     /// seconds. The total is about 4 seconds.
     /// </summary>
-    public IEnumerator JoB_DoNe_Up_DoWn()
+    public IEnumerator Job_Done_Up_Down()
     {
         iTween.MoveTo(JOB_DONE_CARDS, iTween.Hash("y", 645, "islocal", true, "time", 2f));
         yield return new WaitForSeconds(2f);
@@ -568,9 +568,9 @@ public class MoveMathcedCard : MonoBehaviour
                 // Range with int arguments excludes the upper bound, so rnd is always a valid
                 // index.
                 int rnd = UnityEngine.Random.Range(0, Check_GameComplete.instance.All_Available_Cards_on_layer_1_POSITION.Count);
-                var tempGO = Check_GameComplete.instance.All_Available_Cards_on_layer_1_POSITION[rnd];
+                var temp = Check_GameComplete.instance.All_Available_Cards_on_layer_1_POSITION[rnd];
                 Check_GameComplete.instance.All_Available_Cards_on_layer_1_POSITION[rnd] = Check_GameComplete.instance.All_Available_Cards_on_layer_1_POSITION[i];
-                Check_GameComplete.instance.All_Available_Cards_on_layer_1_POSITION[i] = tempGO;
+                Check_GameComplete.instance.All_Available_Cards_on_layer_1_POSITION[i] = temp;
             }
         }
     }
@@ -583,9 +583,9 @@ public class MoveMathcedCard : MonoBehaviour
             for (int i = 0; i < Check_GameComplete.instance.All_Available_Cards_on_layer_2_POSITION.Count; ++i)
             {
                 int rnd = UnityEngine.Random.Range(0, Check_GameComplete.instance.All_Available_Cards_on_layer_2_POSITION.Count);
-                var tempGO = Check_GameComplete.instance.All_Available_Cards_on_layer_2_POSITION[rnd];
+                var temp = Check_GameComplete.instance.All_Available_Cards_on_layer_2_POSITION[rnd];
                 Check_GameComplete.instance.All_Available_Cards_on_layer_2_POSITION[rnd] = Check_GameComplete.instance.All_Available_Cards_on_layer_2_POSITION[i];
-                Check_GameComplete.instance.All_Available_Cards_on_layer_2_POSITION[i] = tempGO;
+                Check_GameComplete.instance.All_Available_Cards_on_layer_2_POSITION[i] = temp;
             }
         }
     }
@@ -598,9 +598,9 @@ public class MoveMathcedCard : MonoBehaviour
             for (int i = 0; i < Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION.Count; ++i)
             {
                 int rnd = UnityEngine.Random.Range(0, Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION.Count);
-                var tempGO = Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION[rnd];
+                var temp = Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION[rnd];
                 Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION[rnd] = Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION[i];
-                Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION[i] = tempGO;
+                Check_GameComplete.instance.All_Available_Cards_on_layer_3_POSITION[i] = temp;
             }
         }
     }

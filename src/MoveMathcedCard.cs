@@ -78,8 +78,6 @@ public class MoveMathcedCard : MonoBehaviour
 
         float startTime_g1 = Time.time;
 
-        Vector3 startPos_g1 = g.transform.localPosition;
-
         // With a speed of 0.5 to 0.8 per second, the loop ends when progress reaches 1, which
         // takes about 1.25 to 2 seconds.
         float speed_g1 = UnityEngine.Random.Range(0.5f, 0.8f);
@@ -116,8 +114,6 @@ public class MoveMathcedCard : MonoBehaviour
            new Keyframe(0.5f, midPoint_2.y));
 
         float startTime_g1 = Time.time;
-
-        Vector3 startPos_g1 = g.transform.localPosition;
 
         float speed_g1 = UnityEngine.Random.Range(0.5f, 0.8f);
         float distCovered_g1 = 0;
@@ -173,14 +169,8 @@ public class MoveMathcedCard : MonoBehaviour
                     obj2_pos = DeckObject.instance.allLevels[DeckObject.instance.selectedLevel - 1].deckPositions[n];
                 }
 
-                obj1 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 2];
-                obj2 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 1];
-
-                mergeCard1 = obj1;
-                mergeCard2 = obj2;
-
-                obj1 = null;
-                obj2 = null;
+                mergeCard1 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 2];
+                mergeCard2 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 1];
             }
 
 
@@ -217,14 +207,8 @@ public class MoveMathcedCard : MonoBehaviour
                     obj2_pos = DeckObject.instance.allLevels[DeckObject.instance.selectedLevel - 1].deckPositions[n];
                 }
 
-                obj3 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 2];
-                obj4 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 1];
-
-                mergeCard3 = obj3;
-                mergeCard4 = obj4;
-
-                obj3 = null;
-                obj4 = null;
+                mergeCard3 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 2];
+                mergeCard4 = DeckObject.instance.MergeTemp[DeckObject.instance.MergeTemp.Count - 1];
             }
 
 
@@ -265,11 +249,6 @@ public class MoveMathcedCard : MonoBehaviour
 
         float startTime = Time.time;
 
-        Vector3 startPos_g1 = g1.transform.localPosition;
-
-
-
-        Vector3 startPos_g2 = g2.transform.localPosition;
         float speed = UnityEngine.Random.Range(1.0f, 1.2f);
         float distCovered = 0;
         while (distCovered < 1f)
@@ -342,11 +321,6 @@ public class MoveMathcedCard : MonoBehaviour
 
         float startTime = Time.time;
 
-        Vector3 startPos_g1 = g1.transform.localPosition;
-
-
-
-        Vector3 startPos_g2 = g2.transform.localPosition;
         float speed = UnityEngine.Random.Range(1.0f, 1.2f);
         float distCovered = 0;
         while (distCovered < 1f)
@@ -476,11 +450,6 @@ public class MoveMathcedCard : MonoBehaviour
 
         float startTime = Time.time;
 
-        Vector3 startPos_g1 = g1.transform.localPosition;
-
-
-
-        Vector3 startPos_g2 = g2.transform.localPosition;
         // A speed of 0.8 to 1.2 gives a return time of about 0.83 to 1.25 seconds.
         float speed = UnityEngine.Random.Range(0.8f, 1.2f);
         float distCovered = 0;

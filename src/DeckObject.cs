@@ -121,7 +121,7 @@ public class DeckObject : MonoBehaviour
     /// Consecutive positions i and i+1 share one emoji, so cards come in pairs. With 5 positions,
     /// pairs are (0,1) and (2,3), and card 4 stays unpaired.
     /// </summary>
-    void GenerateLevels(int arrayIndex, int lenghtOfDeckPrefab)
+    void GenerateLevels(int arrayIndex, int lengthOfDeck)
     {
         for (int i = 0; i < allLevels[arrayIndex].deckPositions.Count; i++)
         {
@@ -130,7 +130,7 @@ public class DeckObject : MonoBehaviour
             Parent1_Temp.Add(allLevels[arrayIndex].deckPositions[i]);
             // i advances twice per pass, once here and once in the loop header.
             i++;
-            if (i != lenghtOfDeckPrefab)
+            if (i != lengthOfDeck)
             {
                 InstantiateDeck(deckPrefabs, levelsParent, allLevels[arrayIndex].deckPositions[i], transform.rotation, deckEmoji, i);
                 Parent1_Temp.Add(allLevels[arrayIndex].deckPositions[i]);
@@ -138,7 +138,7 @@ public class DeckObject : MonoBehaviour
         }
     }
 
-    void GenerateLevels_On_Second_Layer(int arrayIndex, int lenghtOfDeckPrefab)
+    void GenerateLevels_On_Second_Layer(int arrayIndex, int lengthOfDeck)
     {
         for (int i = 0; i < allLevels[arrayIndex].deckPositions.Count; i++)
         {
@@ -146,7 +146,7 @@ public class DeckObject : MonoBehaviour
             InstantiateDeck(deckPrefabs, levelsParent_2_Layer, allLevels[arrayIndex].deckPositions[i], transform.rotation, deckEmoji, i);
             Parent2_Temp.Add(allLevels[arrayIndex].deckPositions[i]);
             i++;
-            if (i != lenghtOfDeckPrefab)
+            if (i != lengthOfDeck)
             {
                 InstantiateDeck(deckPrefabs, levelsParent_2_Layer, allLevels[arrayIndex].deckPositions[i], transform.rotation, deckEmoji, i);
                 Parent2_Temp.Add(allLevels[arrayIndex].deckPositions[i]);
@@ -154,7 +154,7 @@ public class DeckObject : MonoBehaviour
         }
     }
 
-    void GenerateLevels_On_Third_Layer(int arrayIndex, int lenghtOfDeckPrefab)
+    void GenerateLevels_On_Third_Layer(int arrayIndex, int lengthOfDeck)
     {
         for (int i = 0; i < allLevels[arrayIndex].deckPositions.Count; i++)
         {
@@ -162,7 +162,7 @@ public class DeckObject : MonoBehaviour
             InstantiateDeck(deckPrefabs, levelsParent_3_Layer, allLevels[arrayIndex].deckPositions[i], transform.rotation, deckEmoji, i);
             Parent3_Temp.Add(allLevels[arrayIndex].deckPositions[i]);
             i++;
-            if (i != lenghtOfDeckPrefab)
+            if (i != lengthOfDeck)
             {
                 InstantiateDeck(deckPrefabs, levelsParent_3_Layer, allLevels[arrayIndex].deckPositions[i], transform.rotation, deckEmoji, i);
                 Parent3_Temp.Add(allLevels[arrayIndex].deckPositions[i]);
@@ -174,13 +174,13 @@ public class DeckObject : MonoBehaviour
     /// The name is the position index that Check_GameComplete parses back. The tag is the sprite
     /// name, so every sprite name must exist as a tag.
     /// </summary>
-    void InstantiateDeck(GameObject prefab, Transform parent, Vector3 position, Quaternion rotation, int emojiIndex, int tempName)
+    void InstantiateDeck(GameObject prefab, Transform parent, Vector3 position, Quaternion rotation, int emojiIndex, int positionIndex)
     {
         var obj = Instantiate(prefab, position, rotation);
         // Passing false keeps the position as local to the parent.
         obj.transform.SetParent(parent, false);
         obj.gameObject.GetComponent<Image>().sprite = deckEmojiSprite[emojiIndex];
-        obj.gameObject.name = tempName.ToString();
+        obj.gameObject.name = positionIndex.ToString();
         obj.gameObject.tag = obj.gameObject.GetComponent<Image>().sprite.name;
         instantiatedDecks.Add(obj);
     }

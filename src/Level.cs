@@ -210,15 +210,15 @@ public class Level : MonoBehaviour {
 		}
 		// Progress Stop
 
-		for (int PerthWorldScript = 1; PerthWorldScript <= 7; PerthWorldScript++) {
-			if (PlayerPrefs.GetInt ("World" + PerthWorldScript) == 0) {
-				All_World[PerthWorldScript-1].GetComponent<Image>().sprite  = World_Locked;
+		for (int world = 1; world <= 7; world++) {
+			if (PlayerPrefs.GetInt ("World" + world) == 0) {
+				All_World[world-1].GetComponent<Image>().sprite  = World_Locked;
 
 			} 
 			else {
-			int current_level = PlayerPrefs.GetInt ("CurrentLevel" + PerthWorldScript);
+			int current_level = PlayerPrefs.GetInt ("CurrentLevel" + world);
 				for (int l = 0; l < current_level - 1; l++) {
-					SetStar (PerthWorldScript, l);
+					SetStar (world, l);
 				}
 			}
 		}

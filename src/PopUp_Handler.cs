@@ -118,7 +118,7 @@ public class PopUp_Handler : MonoBehaviour
         Home();
     }
 
-    IEnumerator wa()
+    IEnumerator WaitOneSecond()
     {
         yield return new WaitForSeconds(1f);
     }

@@ -5,14 +5,14 @@ using UnityEngine;
 /// </summary>
 public class Selected_Card : MonoBehaviour 
 {
-    public Extra clickedCube ;
+    public Extra clickedCard ;
 
 	public void setSelected (Extra clickedOn)
     {
-        clickedCube = clickedOn;
+        clickedCard = clickedOn;
     }
     public Extra getSelected()
     {
-        return clickedCube ;
+        return clickedCard ;
     }
 }

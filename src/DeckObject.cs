@@ -179,9 +179,9 @@ public class DeckObject : MonoBehaviour
         var obj = Instantiate(prefab, position, rotation);
         // Passing false keeps the position as local to the parent.
         obj.transform.SetParent(parent, false);
-        obj.gameObject.GetComponent<Image>().sprite = deckEmojiSprite[emojiIndex];
-        obj.gameObject.name = positionIndex.ToString();
-        obj.gameObject.tag = obj.gameObject.GetComponent<Image>().sprite.name;
+        obj.GetComponent<Image>().sprite = deckEmojiSprite[emojiIndex];
+        obj.name = positionIndex.ToString();
+        obj.tag = obj.GetComponent<Image>().sprite.name;
         instantiatedDecks.Add(obj);
     }
 

@@ -404,9 +404,9 @@ public class MoveMathcedCard : MonoBehaviour
         {
             // lastIndex is taken before either RemoveAt call. After removing lastIndex - 1, the
             // index lastIndex - 2 is the new last element. With only one entry it is out of range.
-            g1 = All_Matched_Card_History[(lastIndex) - 1].gameObject;
+            g1 = All_Matched_Card_History[(lastIndex) - 1];
             All_Matched_Card_History.RemoveAt(lastIndex - 1);
-            g2 = All_Matched_Card_History[(lastIndex) - 2].gameObject;
+            g2 = All_Matched_Card_History[(lastIndex) - 2];
             All_Matched_Card_History.RemoveAt(lastIndex-2);
 
         }

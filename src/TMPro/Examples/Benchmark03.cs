@@ -31,7 +31,7 @@ namespace TMPro.Examples
                 if (SpawnType == 0)
                 {
                     GameObject NPC = new GameObject();
-                    NPC.transform.position = new Vector3(0, 0, 0);
+                    NPC.transform.position = Vector3.zero;
                     TextMeshPro floatingText = NPC.AddComponent<TextMeshPro>();
 
                     floatingText.alignment = TextAlignmentOptions.Center;
@@ -43,7 +43,7 @@ namespace TMPro.Examples
                 else
                 {
                     GameObject NPC = new GameObject();
-                    NPC.transform.position = new Vector3(0, 0, 0);
+                    NPC.transform.position = Vector3.zero;
                     TextMesh floatingText = NPC.AddComponent<TextMesh>();
 
                     // The renderer must use the font's material so the glyphs draw from that

@@ -15,7 +15,6 @@ public class MoveMathcedCard : MonoBehaviour
     public Vector3 targetPos2;
     public Vector3 midPoint_1;
     public Vector3 midPoint_2;
-    public GameObject obj1, obj2, obj3, obj4;
     public Vector3 obj1_pos, obj2_pos;
     /// <summary>
     /// Chooses which merge path runs next, and each merge flips it. Pairs therefore alternate
